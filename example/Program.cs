@@ -55,15 +55,12 @@ public static class Program
         }
         else if (controller == "GameLogic")
         {
-            GameLogic runner = player.AddComponent<GameLogic>();
-            runner.fpsCamera = camera;
-            runner.speed = 1;
+            player.AddComponent<GameLogic>().fpsCamera = camera;
         }
         else
         {
             Player2 game = player.AddComponent<Player2>();
             game.fpsCamera = camera;
-            game.speed = 1;
             game.txtTime = time;
             game.slider = fuel;
             game.icon1 = icons[0];

@@ -14,7 +14,7 @@ public class Ball : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        transform.Translate(transform.forward * 2 * Time.deltaTime);
+        transform.Translate(Vector3.forward * 2 * Time.deltaTime);
     }
 
     void OnCollisionEnter(Collision collision) 

@@ -54,7 +54,7 @@ public class GameLogic : MonoBehaviour
     void UpdateMovement()
     {
         transform.Rotate(0, xMouse, 0);
-        transform.position = transform.position + (speed * transform.forward);
+        transform.position = transform.position + (speed * Time.deltaTime * transform.forward);
     }
 
 

@@ -69,7 +69,7 @@ public class Player : MonoBehaviour
         vel = Vector3.ClampMagnitude(vel, speed);
         vel = transform.TransformVector(vel);
 
-        // ySpeed changes only while grounded, so in the air it keeps its last value.
+        // On the floor ySpeed is set afresh; in the air gravity slows a jump and brings it down.
         if (cc.isGrounded)
         {
             if (Input.GetButtonDown("Jump"))
@@ -83,6 +83,10 @@ public class Player : MonoBehaviour
                 ySpeed = gravity * Time.deltaTime;
             }
 
+        }
+        else
+        {
+            ySpeed += gravity * Time.deltaTime;
         }
 
         cc.Move((vel + new Vector3(0, ySpeed, 0)) * Time.deltaTime);

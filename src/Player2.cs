@@ -148,7 +148,7 @@ public class Player2 : MonoBehaviour
         transform.Rotate(0, xMouse, 0); // Horizontal movement of the mouse
         // Setting position directly skips the CharacterController's collision handling; only the Z
         // and X moves go through cc.Move.
-        transform.position = transform.position + speed * transform.forward;
+        transform.position = transform.position + speed * Time.deltaTime * transform.forward;
     }
 
 

@@ -50,10 +50,10 @@ public class GameTests
     {
         Start("Player2");
         Assert.Equal("pos (0.00, 3.00, 0.00) time 0.00 fuel 100 lives 3 help on music off enemies 0 stones 0", Program.Play("30 mouse=18,0"));
-        Assert.StartsWith("pos (0.00, 3.00, 1.00) time 0.02 fuel 100 lives 3 help off music on", Program.Play("Space"));
-        Assert.StartsWith("pos (1.00, 3.00, 1.00) time 0.03", Program.Play("mouse=18,0"));
-        Assert.StartsWith("pos (7.00, 4.00, 1.00) time 0.13", Program.Play("6 Z"));
-        Assert.StartsWith("pos (10.00, 3.50, 1.00) time 0.18", Program.Play("3 X"));
+        Assert.StartsWith("pos (0.00, 3.00, 0.17) time 0.02 fuel 100 lives 3 help off music on", Program.Play("Space"));
+        Assert.StartsWith("pos (0.17, 3.00, 0.17) time 0.03", Program.Play("mouse=18,0"));
+        Assert.StartsWith("pos (1.17, 4.00, 0.17) time 0.13", Program.Play("6 Z"));
+        Assert.StartsWith("pos (1.67, 3.50, 0.17) time 0.18", Program.Play("3 X"));
         bool quit = false;
         Action onQuit = () => quit = true;
         Application.quitting += onQuit;
@@ -100,7 +100,7 @@ public class GameTests
         Stone stone = Object.FindObjectsOfType<Stone>().Single();
         enemy.transform.position = stone.transform.position = GameObject.Find("Ball").transform.position;
         Assert.Contains("lives 3", Program.Play("mouse=3,0"));
-        Assert.Equal(1, player.GetComponent<Player2>().speed);
+        Assert.Equal(10, player.GetComponent<Player2>().speed);
         Assert.Contains(enemy, Object.FindObjectsOfType<Mabel>());
         Assert.Contains(stone, Object.FindObjectsOfType<Stone>());
         for (int hit = 1; hit <= 3; hit++)
@@ -135,7 +135,7 @@ public class GameTests
             Assert.Equal(100, game.fuel);
             Assert.DoesNotContain(stone, Object.FindObjectsOfType<Stone>());
         }
-        Assert.Equal(1.2f, game.speed, 4);
+        Assert.Equal(10.2f, game.speed, 4);
         Program.Play("1100");
         Assert.DoesNotContain(first, Object.FindObjectsOfType<Stone>());
     }
@@ -145,10 +145,10 @@ public class GameTests
     {
         Start("Player2");
         Program.Play("Space");
-        string over = Program.Play("110");
-        Assert.StartsWith("pos (0.00, 3.00, 101.00)", over);
+        string over = Program.Play("650");
+        Assert.StartsWith("pos (0.00, 3.00, 100.", over);
         Assert.Contains("help on", over);
-        Assert.Equal(over, Program.Play("10"));
+        Assert.StartsWith(over.Split(" enemies")[0], Program.Play("10"));
         Program.Play("Space");
         Assert.Equal("pos (0.00, 3.00, 0.00) time 0.00 fuel 100 lives 3 help on music off enemies 0 stones 0", Program.Play("1"));
     }
@@ -160,8 +160,12 @@ public class GameTests
         Program.Play("30");
         Assert.Equal(11, GameObject.Find("Ball").transform.position.z, 3);
         string status = null;
-        Assert.Equal("ball collide" + Environment.NewLine, Output(() => status = Program.Play("16 Space")));
-        Assert.StartsWith("pos (0.00, 3.00, 16.00) time 0.27 fuel 100 lives 3 help off", status);
+        Assert.Equal("ball collide" + Environment.NewLine, Output(() => status = Program.Play("90 Space")));
+        Assert.StartsWith("pos (0.00, 3.00, 15.00) time 1.50", status);
+        Transform ball = GameObject.Find("Ball").transform;
+        ball.Rotate(0, 90, 0);
+        Program.Play("30");
+        Assert.Equal("(1.00, 3.00, 14.00)", ball.position.ToString());
     }
 
     [Fact]
@@ -170,18 +174,20 @@ public class GameTests
         Start("Player");
         Transform camera = GameObject.Find("Camera").transform;
         Assert.StartsWith("pos (0.00, 3.00, 0.00)", Program.Play("Space"));
-        Assert.StartsWith("pos (0.00, 3.00, 5.00)", Program.Play("30 W"));
-        Assert.StartsWith("pos (-5.00, 3.00, 5.00)", Program.Play("30 A"));
-        Assert.StartsWith("pos (-1.46, 3.00, 8.54)", Program.Play("30 W D"));
+        Assert.StartsWith("pos (0.00, 0.00, 0.00)", Program.Play("60"));
+        Assert.StartsWith("pos (0.00, 0.00, 5.00)", Program.Play("30 W"));
+        Assert.StartsWith("pos (-5.00, 0.00, 5.00)", Program.Play("30 A"));
+        Assert.StartsWith("pos (-1.46, 0.00, 8.54)", Program.Play("30 W D"));
         Program.Play("mouse=18,0");
-        Assert.StartsWith("pos (3.54, 3.00, 8.54)", Program.Play("30 W"));
+        Assert.StartsWith("pos (3.54, 0.00, 8.54)", Program.Play("30 W"));
         Program.Play("mouse=0,2");
         Assert.InRange(camera.forward.y, 0.1f, 0.2f);
         Program.Play("mouse=0,100");
         Assert.Equal(0.7071f, camera.forward.y, 3);
-        Assert.StartsWith("pos (3.54, 4.00, 8.54)", Program.Play("6 Z"));
+        Assert.StartsWith("pos (3.54, 0.92, 8.54)", Program.Play("6 Z"));
         Assert.StartsWith("pos (3.54, 0.00, 8.54)", Program.Play("30 X"));
         Assert.StartsWith("pos (3.54, 0.08, 8.54)", Program.Play("Space"));
+        Assert.StartsWith("pos (3.54, 0.00, 8.54)", Program.Play("60"));
     }
 
     [Fact]
@@ -189,15 +195,15 @@ public class GameTests
     {
         GameObject player = Start("GameLogic");
         Assert.StartsWith("pos (0.00, 3.00, 0.00)", Program.Play("30 mouse=18,0"));
-        Assert.StartsWith("pos (0.00, 3.00, 1.00)", Program.Play("Space"));
-        Assert.StartsWith("pos (1.00, 3.00, 1.00)", Program.Play("mouse=18,0"));
+        Assert.StartsWith("pos (0.00, 3.00, 0.17)", Program.Play("Space"));
+        Assert.StartsWith("pos (0.17, 3.00, 0.17)", Program.Play("mouse=18,0"));
         GameLogic runner = player.GetComponent<GameLogic>();
         Assert.Equal("Wall Hit" + Environment.NewLine, Output(() =>
         {
             runner.WallHit();
             runner.WallHit();
         }));
-        Assert.StartsWith("pos (1.00, 3.00, 1.00)", Program.Play("10"));
+        Assert.StartsWith("pos (0.17, 3.00, 0.17)", Program.Play("10"));
     }
 
     [Fact]

@@ -20,7 +20,7 @@ namespace UnityEngine
             set { rotation = value.value; }
         }
 
-        public Vector3 forward => TransformVector(new Vector3(0, 0, 1));
+        public Vector3 forward => TransformVector(Vector3.forward);
 
         /// <summary>
         /// Moves along the object's own axes.
@@ -56,6 +56,8 @@ namespace UnityEngine
             this.y = y;
             this.z = z;
         }
+
+        public static Vector3 forward => new Vector3(0, 0, 1);
 
         internal System.Numerics.Vector3 numerics => new System.Numerics.Vector3(x, y, z);
 
