@@ -297,7 +297,7 @@ public class Player2 : MonoBehaviour
         }
 
         // Update the fuel bar in the UI
-        slider.value = (float)fuel;
+        slider.value = fuel;
 
 
         // Gameover when the fuel is empty
