@@ -226,10 +226,10 @@ public class Player2 : MonoBehaviour
        
         if (running)
         {
-            GameObject mebObj = Instantiate(mabelPrefab);
+            GameObject mabelObj = Instantiate(mabelPrefab);
 
             // Integer ranges give x and z from -100 to 99, three units up.
-            mebObj.transform.position = new Vector3(Random.Range(-100, 100), 3, Random.Range(-100,100));
+            mabelObj.transform.position = new Vector3(Random.Range(-100, 100), 3, Random.Range(-100,100));
         }
        
     }
